@@ -106,11 +106,12 @@ public class MainMenuController : MonoBehaviour
     }
 
     /// <summary>
-    /// Every packet sent across the game ends here with no effect, so the remote side never
-    /// receives anything.
+    /// Every packet sent across the game goes to the Java plugin, which holds the match; the
+    /// opponent's packets come back through UnitySendMessage to RemoteUdderController.recieveSomeData.
     /// </summary>
     public static void sendPacket(string data)
     {
+        NativeAndroidBridge.Instance.SendPacket(data);
     }
 
     public void rateUs()

@@ -53,6 +53,11 @@ namespace Telrolin.External
             nativeClass.Call("ShowLeaderboard", boardId);
         }
 
+        public void SendPacket(string data)
+        {
+            nativeClass.Call("SendPacket", data);
+        }
+
         /// <summary>
         /// Generic no-argument call, used for plugin methods without a typed wrapper here.
         /// </summary>
