@@ -93,7 +93,7 @@ public static class Host
     /// <summary>Scene 0, the menu.</summary>
     static void BuildMenu()
     {
-        Place("Main Camera", 0, 0, -10).AddComponent<Camera>();
+        Place("Main Camera", 0, 0).AddComponent<Camera>();
         GameObject holder = Place("MainMenuController", 0, 0);
         MainMenuController menu = holder.AddComponent<MainMenuController>();
         menu.googleAnalytics = holder.AddComponent<GoogleAnalyticsV4>();
@@ -112,7 +112,7 @@ public static class Host
     /// </summary>
     static void BuildGame()
     {
-        GameObject camera = Place("Main Camera", 0, 0, -10);
+        GameObject camera = Place("Main Camera", 0, 0);
         camera.AddComponent<Camera>();
         UdderController game = camera.AddComponent<UdderController>();
         game.fillSound = camera.AddComponent<AudioSource>();
