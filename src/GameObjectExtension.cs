@@ -128,7 +128,7 @@ public class GameObjectExtension : MonoBehaviour
             // Below -10 in world y the start point is ignored as outside the udder area.
             if (clickedPosition.y > -10)
             {
-                bool hasTouchMoved = clickedPosition != position;
+                bool hasTouchMoved = clickedPosition != Camera.main.ScreenToWorldPoint(position);
                 if ((clickedPosition.y > 0 || clickedPosition.y < 0) && hasTouchMoved)
                 {
                     // Half the world-space distance moved down since the previous frame; e.g. 0.4

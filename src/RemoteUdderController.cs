@@ -8,10 +8,6 @@ public class RemoteUdderController : MonoBehaviour
     public GameObject[] udderBlobs;
     public GameObject[] udders;
     public GameObject milkLevel;
-    /// <summary>
-    /// Both arrays hold the same blob transforms, so the udder "originals" are blob transforms, not
-    /// udder ones.
-    /// </summary>
     private Transform[] originalMilkBlobs = new Transform[4];
     private Transform[] originalUdders = new Transform[4];
     public bool udder1Dragged = false;
@@ -43,10 +39,10 @@ public class RemoteUdderController : MonoBehaviour
         originalMilkBlobs[1] = udderBlobs[1].transform;
         originalMilkBlobs[2] = udderBlobs[2].transform;
         originalMilkBlobs[3] = udderBlobs[3].transform;
-        originalUdders[0] = udderBlobs[0].transform;
-        originalUdders[1] = udderBlobs[1].transform;
-        originalUdders[2] = udderBlobs[2].transform;
-        originalUdders[3] = udderBlobs[3].transform;
+        originalUdders[0] = udders[0].transform;
+        originalUdders[1] = udders[1].transform;
+        originalUdders[2] = udders[2].transform;
+        originalUdders[3] = udders[3].transform;
         // Names over 13 characters are cut to 13 and given "...", so "ABCDEFGHIJKLMNOP" shows as
         // "ABCDEFGHIJKLM...".
         if (!opponentName.Equals(string.Empty))

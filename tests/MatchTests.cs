@@ -71,6 +71,11 @@ public class MatchTests : PlayerTest
         Do("frames 3");
         Assert.False(Shown("RemoteMilkBlob3"));
         Assert.True(ScaleY("RemoteUdder3") < 1.05f);
+        Receive("Udder2");
+        Do("frames 2");
+        Receive("Udder2");
+        Do("frames");
+        Assert.Equal(1.370f, ScaleY("RemoteUdder2"), 3);
 
         Receive("Time:12.34");
         Assert.Equal("12.34", GameObject.Find("RemoteScore").GetComponent<UnityEngine.UI.Text>().text);

@@ -52,7 +52,9 @@ public class MilkingTests : PlayerTest
     [Fact]
     public void FirstDownwardStepAfterAStillOneIsDropped()
     {
-        Do("touch 0 Began 304 560", "frames", "touch 0 Stationary 304 560", "frames", "touch 0 Moved 304 540", "frames");
+        Do("touch 0 Began 304 560", "frames", "touch 0 Stationary 304 560", "frames");
+        Assert.False(Game.udders[2].beingDragged);
+        Do("touch 0 Moved 304 540", "frames");
         Assert.Equal(1f, ScaleY("Udder3"), 3);
         Do("touch 0 Moved 304 520", "frames");
         Assert.Equal(1.125f, ScaleY("Udder3"), 3);
