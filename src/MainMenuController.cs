@@ -23,7 +23,7 @@ public class MainMenuController : MonoBehaviour
 
     public GoogleAnalyticsV4 googleAnalytics;
 
-    private Telrolin.External.AdsController adsController;
+    private AdsController adsController;
 
     [DllImport("__Internal")]
     private static extern void _ShowMore();
@@ -48,7 +48,7 @@ public class MainMenuController : MonoBehaviour
     void Start()
     {
 
-        adsController = FindObjectOfType<Telrolin.External.AdsController>();
+        adsController = FindObjectOfType<AdsController>();
         UdderController.myAliasSent = false;
         RemoteUdderController.isRematch = false;
         RemoteUdderController.opponentName = string.Empty;

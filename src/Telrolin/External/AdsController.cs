@@ -24,7 +24,7 @@ namespace Telrolin.External {
 		{
 			// Only the first instance survives scene loads; it renames itself so any later copy
 			// finds it by name and destroys itself.
-			GameObject go = GameObject.Find("AdsControllerOriginal");;
+			GameObject go = GameObject.Find("AdsControllerOriginal");
 			if (go) {
 				Destroy(gameObject);
 			} else {

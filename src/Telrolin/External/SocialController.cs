@@ -17,7 +17,7 @@ namespace Telrolin.External
 
         void Awake()
         {
-            GameObject go = GameObject.Find("SocialControllerOriginal"); ;
+            GameObject go = GameObject.Find("SocialControllerOriginal");
             if (go)
             {
                 Destroy(gameObject);
@@ -103,7 +103,7 @@ namespace Telrolin.External
             if (success)
             {
                 Debug.Log("GPS DONE: now opening leaderboard");
-                UnityEngine.Social.ShowLeaderboardUI();
+                Social.ShowLeaderboardUI();
             }
             else
             {
