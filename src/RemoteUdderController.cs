@@ -29,7 +29,7 @@ public class RemoteUdderController : MonoBehaviour
     public Text opponentNameText;
     bool opponentNameSet = false;
     bool opponentReceivedReady = false;
-    public static bool isRematchRequesed;
+    public static bool isRematchRequested;
     public string remoteScoreString;
 
     void Start()
@@ -140,10 +140,10 @@ public class RemoteUdderController : MonoBehaviour
         }
         // After a rematch reload, Ready is sent once again if the opponent has not confirmed the
         // earlier one.
-        if (isRematchRequesed && !opponentReceivedReady)
+        if (isRematchRequested && !opponentReceivedReady)
         {
             MainMenuController.sendPacket("Ready");
-            isRematchRequesed = false;
+            isRematchRequested = false;
         }
     }
 
@@ -198,7 +198,7 @@ public class RemoteUdderController : MonoBehaviour
         else if (data.Equals("DoRematch"))
         {
             isRematch = true;
-            isRematchRequesed = true;
+            isRematchRequested = true;
             MainMenuController.isMultiplayer = true;
             // The static flags survive the reload and are read by the new scene.
             Application.LoadLevel(1);

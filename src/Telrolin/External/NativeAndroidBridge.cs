@@ -66,10 +66,7 @@ namespace Telrolin.External
             nativeClass.Call(method);
         }
 
-        /// <summary>
-        /// The Java method name is spelled differently from this wrapper's name.
-        /// </summary>
-        public void InviteFreiends(string timer)
+        public void InviteFriends(string timer)
         {
             nativeClass.Call("InviteFriends", timer);
         }
